@@ -1,0 +1,42 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class GameOverPanel : MonoBehaviour
+{
+	[SerializeField]
+	private GameManager gameManager;
+	[SerializeField]
+	private Text score;
+	[SerializeField]
+	private Text best;
+
+	public GameOverPanel()
+	{
+	}
+
+	void Awake()
+	{
+		AddMessengerListeners();
+		Hide();
+	}
+
+	void AddMessengerListeners()
+	{
+		Messenger.AddListener("show gameover panel", Show);
+		Messenger.AddListener("hide gameover panel", Hide);
+	}
+
+	public void Show()
+	{
+		// Score and Best are read at the moment the panel opens, after the mode has saved any new
+		// best.
+		score.text = gameManager.Score.ToString();
+		best.text = gameManager.Best.ToString();
+		gameObject.SetActive(true);
+	}
+
+	void Hide()
+	{
+		gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,15 @@
+using DG.Tweening;
+using System;
+
+public class TimeUtilities
+{
+    public static void RunAfter(float delay, Action action)
+    {
+        // Runs once, after the delay, on DOTween's timing.
+        Sequence s = DOTween.Sequence();
+        s.AppendInterval(delay).AppendCallback(() =>
+        {
+            action();
+        });
+    }
+}
