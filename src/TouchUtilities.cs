@@ -52,7 +52,7 @@ public static class TouchUtilities
     public static bool TouchingCollider(Collider2D collider, Camera camera)
     {
         if (Touching)
-            return collider == Physics2D.OverlapPoint(camera.ScreenToWorldPoint(TouchPosition));
+            return collider == Physics2D.OverlapPoint(TouchPosition);
 
         return false;
     }
@@ -65,7 +65,7 @@ public static class TouchUtilities
     public static bool OnColliderTap(Collider2D collider, Camera camera, int layerMask)
     {
         if (OnTap)
-            return collider == Physics2D.OverlapPoint(camera.ScreenToWorldPoint(TouchPosition), layerMask);
+            return collider == Physics2D.OverlapPoint(TouchPosition, layerMask);
 
         return false;
     }
