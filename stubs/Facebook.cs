@@ -43,7 +43,7 @@ namespace Facebook.Unity
 		internal static bool Decline;
 
 		public static bool IsInitialized { get; private set; }
-		public static bool IsLoggedIn { get; private set; }
+		public static bool IsLoggedIn { get; internal set; }
 
 		public static void Init(InitDelegate onInitComplete)
 		{
