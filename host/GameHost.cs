@@ -13,7 +13,7 @@ using UnityEngine.UI;
 
 public class GameHost
 {
-	internal GameManager gameManager;
+	GameManager gameManager;
 	GameplayUIManager ui;
 	Basket basket;
 	StartPanel startPanel;
@@ -55,11 +55,12 @@ public class GameHost
 			made.transform.position = new Vector3(x, y, 0f);
 			return made;
 		}
-		T Box<T>(T collider, float width, float height, bool trigger) where T : Collider2D
+		BoxCollider2D Trigger(GameObject owner, float width, float height)
 		{
-			collider.isTrigger = trigger;
-			(collider as BoxCollider2D).size = new Vector2(width, height);
-			return collider;
+			var trigger = owner.AddComponent<BoxCollider2D>();
+			trigger.isTrigger = true;
+			trigger.size = new Vector2(width, height);
+			return trigger;
 		}
 		AudioSource Sound(string name, GameObject parent = null) => Make(name, parent).AddComponent<AudioSource>();
 		Text Label(string name, GameObject parent)
@@ -76,15 +77,15 @@ public class GameHost
 
 		var basketObject = Make("Basket", null, 0f, 0.47f);
 		basketObject.AddComponent<Rigidbody2D>().gravityScale = 0f;
-		Box(basketObject.AddComponent<BoxCollider2D>(), 2f, 0.3f, true);
+		Trigger(basketObject, 2f, 0.3f);
 		basket = basketObject.AddComponent<Basket>();
 		Set(basket, "movementSpeed", new Vector2(1.5f, 2f), "verticalAmplitude", 1f);
 		var rims = new[] { -0.95f, 0.95f }.Select(x => Make("Rim", basketObject, x, 0.47f, "Basket").AddComponent<CircleCollider2D>()).ToArray();
 		rims[0].radius = rims[1].radius = 0.1f;
-		var scoreDetector = Box(Make("Score Detector", basketObject, 0f, 0.37f, "Score Detector").AddComponent<BoxCollider2D>(), 1.6f, 0.2f, true);
-		Box(Make("Ball Enabler", basketObject, 0f, 1.47f, "Ball Enabler").AddComponent<BoxCollider2D>(), 2.4f, 0.3f, true);
+		var scoreDetector = Trigger(Make("Score Detector", basketObject, 0f, 0.37f, "Score Detector"), 1.6f, 0.2f);
+		Trigger(Make("Ball Enabler", basketObject, 0f, 1.47f, "Ball Enabler"), 2.4f, 0.3f);
 		foreach (var x in new[] { -3.3f, 3.3f })
-			Box(Make("Basket Limit", null, x, 0f, "Basket Limits").AddComponent<BoxCollider2D>(), 1f, 20f, true);
+			Trigger(Make("Basket Limit", null, x, 0f, "Basket Limits"), 1f, 20f);
 
 		var pool = Make("Balls").AddComponent<LeanPool>();
 		gameManager = Make("Game Manager").AddComponent<GameManager>();
@@ -160,8 +161,15 @@ public class GameHost
 	/// </summary>
 	public string Play(string command)
 	{
+		const string Help = "commands: classic, arcade, swipe X1 Y1 X2 Y2, wait SECONDS, replay, home, share, leaderboard, achievements, signout, sound, cheat, pause, resume, quit";
 		var words = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		var numbers = words.Skip(1).Select(word => float.Parse(word, CultureInfo.InvariantCulture)).ToArray();
+		var numbers = new List<float>();
+		foreach (var word in words.Skip(1))
+		{
+			if (!float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out var number))
+				return Help;
+			numbers.Add(number);
+		}
 		bool onStart = startPanel.gameObject.activeSelf, onGameOver = gameOverPanel.gameObject.activeSelf;
 		switch (words.FirstOrDefault())
 		{
@@ -174,10 +182,10 @@ public class GameHost
 					gameManager.StartArcadeMode();
 				ui.StartGame();
 				break;
-			case "swipe" when numbers.Length == 4:
+			case "swipe" when numbers.Count == 4:
 				Swipe(new Vector2(numbers[0], numbers[1]), new Vector2(numbers[2], numbers[3]), 5);
 				return Status();
-			case "wait" when numbers.Length == 1:
+			case "wait" when numbers.Count == 1:
 				Frames((int)Math.Round(numbers[0] * 60f));
 				return Status();
 			case "replay" when onGameOver:
@@ -216,7 +224,7 @@ public class GameHost
 			case "share":
 				return "the game-over panel is not shown";
 			default:
-				return "commands: classic, arcade, swipe X1 Y1 X2 Y2, wait SECONDS, replay, home, share, leaderboard, achievements, signout, sound, cheat, pause, resume, quit";
+				return Help;
 		}
 		Engine.Frame();
 		return Status();

@@ -66,6 +66,7 @@ namespace UnityEngine
 			}
 			else if (obj is GameObject gameObject)
 			{
+				gameObject.transform.parent?.children.Remove(gameObject.transform);
 				foreach (var g in gameObject.Hierarchy().ToArray())
 				{
 					GameObject.all.Remove(g);
