@@ -152,6 +152,11 @@ namespace UnityEngine
 			return components.OfType<T>().FirstOrDefault();
 		}
 
+		internal IEnumerable<T> ActiveComponentsInChildren<T>()
+		{
+			return Hierarchy().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>();
+		}
+
 		internal IEnumerable<GameObject> Hierarchy()
 		{
 			return new[] { this }.Concat(transform.children.SelectMany(c => c.gameObject.Hierarchy()));
@@ -162,7 +167,7 @@ namespace UnityEngine
 		/// </summary>
 		internal void Awaken()
 		{
-			foreach (var script in Hierarchy().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<MonoBehaviour>().ToArray())
+			foreach (var script in ActiveComponentsInChildren<MonoBehaviour>().ToArray())
 				if (!script.destroyed)
 					script.Awaken();
 		}
@@ -207,7 +212,7 @@ namespace UnityEngine
 
 		public T GetComponentInChildren<T>()
 		{
-			return gameObject.Hierarchy().Where(g => g.activeInHierarchy).SelectMany(g => g.components).OfType<T>().FirstOrDefault();
+			return gameObject.ActiveComponentsInChildren<T>().FirstOrDefault();
 		}
 	}
 

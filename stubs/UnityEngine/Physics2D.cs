@@ -42,8 +42,11 @@ namespace UnityEngine
 			get
 			{
 				for (var t = transform; t != null; t = t.parent)
-					if (t.GetComponent<Rigidbody2D>() != null)
-						return t.GetComponent<Rigidbody2D>();
+				{
+					var body = t.GetComponent<Rigidbody2D>();
+					if (body != null)
+						return body;
+				}
 				return null;
 			}
 		}
