@@ -9,12 +9,12 @@ public static class StringUtilities
     };
 
     /// <summary>
-    /// Returns UtcNow's 64-bit binary value as decimal text. Calls within the same tick give equal
-    /// strings.
+    /// Returns UtcNow's 64-bit binary value as decimal text between the prefix and the postfix. Calls
+    /// within the same tick give equal strings.
     /// </summary>
     public static string GetUniqueId(string prefix, string postfix)
     {
         long binaryDate = DateTime.UtcNow.ToBinary();
-        return binaryDate.ToString();
+        return prefix + binaryDate.ToString() + postfix;
     }
 }

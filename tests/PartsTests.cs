@@ -136,6 +136,12 @@ namespace Tests
 		}
 
 		[Fact]
+		public void UniqueIdKeepsItsPrefixAndPostfix()
+		{
+			Assert.Matches("^shot-[0-9-]+\\.png$", StringUtilities.GetUniqueId("shot-", ".png"));
+		}
+
+		[Fact]
 		public void RandomListPicksByWeightAndSkipsZeroWeights()
 		{
 			var list = new RandomList<string>();
