@@ -21,11 +21,5 @@ namespace Tests
 			Application.persistentDataPath = folder;
 			return folder;
 		}
-
-		internal static void Frames(int count)
-		{
-			for (int i = 0; i < count; i++)
-				Engine.Frame();
-		}
 	}
 }

@@ -204,7 +204,7 @@ namespace Tests
 			slingshot.Update();
 			Engine.Frame();
 			Input.Move(Camera.main.WorldToScreenPoint(new Vector3(-1f, -4.5f, 0f)));
-			Tests.Launch.Frames(30);
+			GameHost.Frames(30);
 			Input.Release();
 			slingshot.Update();
 			body = ball.GetComponent<Rigidbody2D>();

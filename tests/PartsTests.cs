@@ -186,9 +186,9 @@ namespace Tests
 			Launch.Fresh();
 			int runs = 0;
 			TimeUtilities.RunAfter(0.5f, () => runs++);
-			Launch.Frames(25);
+			GameHost.Frames(25);
 			Assert.Equal(0, runs);
-			Launch.Frames(60);
+			GameHost.Frames(60);
 			Assert.Equal(1, runs);
 		}
 
@@ -205,14 +205,14 @@ namespace Tests
 			Messenger.AddListener("finish game", () => heard = true);
 
 			ScreenFader.LoadLevel("Game", 0.1f, 0.1f, Color32Black);
-			Launch.Frames(3);
+			GameHost.Frames(3);
 			Assert.Null(loaded);
 			Assert.True(ScreenFader.Fading);
-			Launch.Frames(5);
+			GameHost.Frames(5);
 			Assert.Equal("Game", loaded);
 			Messenger.Broadcast("finish game");
 			Assert.False(heard);
-			Launch.Frames(8);
+			GameHost.Frames(8);
 			Assert.False(ScreenFader.Fading);
 		}
 
@@ -236,7 +236,7 @@ namespace Tests
 			body.gravityScale = 0f;
 			body.velocity = new Vector2(6f, 0f);
 
-			Launch.Frames(40);
+			GameHost.Frames(40);
 			Assert.Equal("enter Ball", events.First());
 			Assert.Contains("stay", events);
 			Assert.Equal("exit Ball", events.Last());
@@ -247,7 +247,7 @@ namespace Tests
 		{
 			Launch.Fresh();
 			var counter = new GameObject("FPS").AddComponent<FPSCounter>();
-			Launch.Frames(32);
+			GameHost.Frames(32);
 			// The mean of 1/deltaTime over the interval, truncated: 1/60 s as a float gives 59.99.
 			Assert.Matches("^FPS: (59|60)$", counter.GetComponent<Text>().text);
 		}
@@ -259,7 +259,7 @@ namespace Tests
 			var background = new GameObject("Background");
 			var renderer = background.AddComponent<SpriteRenderer>();
 			background.AddComponent<TextureOffsetControler>().speed = new Vector2(0.75f, 0f);
-			Launch.Frames(120);
+			GameHost.Frames(120);
 			Assert.Equal(0.5f, renderer.material.mainTextureOffset.x, 2);
 			Assert.Equal(0f, renderer.material.mainTextureOffset.y);
 		}
