@@ -83,7 +83,7 @@ public class ArcadeMode : IGameMode
 
 	void DisplayTime()
 	{
-		Messenger.Broadcast<float>("display time", remainingTime);
+		Messenger.Broadcast<float>(Constants.Messages.DisplayTime, remainingTime);
 	}
 
 	public void Update()
@@ -117,7 +117,7 @@ public class ArcadeMode : IGameMode
 				Scores.Save();
 				SocialManager.Instance.UploadScore(Leaderboard, Score, false);
 			}
-			Messenger.Broadcast("finish game");
+			Messenger.Broadcast(Constants.Messages.FinishGame);
 			displayTimeTimer.Stop();
 			DisplayTime();
 			finishedGame = true;

@@ -57,7 +57,7 @@ public class Ball : MonoBehaviour
 
 	void AddMessengerListeners()
 	{
-		Messenger.AddListener("despawn active balls", Despawn);
+		Messenger.AddListener(Constants.Messages.DespawnActiveBalls, Despawn);
 	}
 
 	/// <summary>
@@ -115,22 +115,22 @@ public class Ball : MonoBehaviour
 	{
 		// Passing the "Ball Enabler" trigger turns basket collisions on and stops the shrinking in
 		// Update.
-		if (collider.gameObject.CompareTag ("Ball Enabler")) {
+		if (collider.gameObject.CompareTag (Constants.Tags.BallEnabler)) {
 			EnableBallCollisions();
-		} else if (collider.gameObject.CompareTag ("Score Detector") && !scored)
+		} else if (collider.gameObject.CompareTag (Constants.Tags.ScoreDetector) && !scored)
 		{
 			// Setting the flag first means a ball scores at most once, even if it touches the
 			// detector again.
 			scored = true;
 			sndScore.Play();
-			Messenger.Broadcast<int>("increase score", 1);
-			Messenger.Broadcast("display score");
+			Messenger.Broadcast<int>(Constants.Messages.IncreaseScore, 1);
+			Messenger.Broadcast(Constants.Messages.DisplayScore);
 		}
 	}
 
 	void OnCollisionEnter2D(Collision2D collision)
 	{
-		if (collision.gameObject.CompareTag ("Basket")) {
+		if (collision.gameObject.CompareTag (Constants.Tags.Basket)) {
 			sndBounce.Play();
 		}
 	}
@@ -152,7 +152,7 @@ public class Ball : MonoBehaviour
 		if (IsOutsideBounds)
 		{
 			Despawn();
-			Messenger.Broadcast<bool>("on ball outside bounds", scored);
+			Messenger.Broadcast<bool>(Constants.Messages.OnBallOutsideBounds, scored);
 		}
 	}
 
@@ -174,7 +174,7 @@ public class Ball : MonoBehaviour
 		rigidBody.AddForce(MathUtilities.GetHypotenuseComponents(launchForce, angle), ForceMode2D.Force);
 		onAir = true;
 		sndLaunch.Play();
-		Messenger.Broadcast("on ball launch");
+		Messenger.Broadcast(Constants.Messages.OnBallLaunch);
 	}
 
 }

@@ -75,7 +75,7 @@ public class Basket : MonoBehaviour
 	{
 		// The direction flips only while moving sideways, so touching a limit while still does not
 		// invert the next start.
-		if (collider.gameObject.CompareTag ("Basket Limits") && movingHorizontal)
+		if (collider.gameObject.CompareTag (Constants.Tags.BasketLimits) && movingHorizontal)
 		{
 			ToggleDirection();
 		}

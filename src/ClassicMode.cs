@@ -59,7 +59,7 @@ public class ClassicMode : IGameMode
 					Scores.Save();
 					SocialManager.Instance.UploadScore(Leaderboard, Score, false);
 				}
-				Messenger.Broadcast("finish game");
+				Messenger.Broadcast(Constants.Messages.FinishGame);
 			}
 		}
 		else

@@ -53,7 +53,7 @@ public class GameManager : MonoBehaviour
 	{
 		// This runs in Start so every ball has registered its Awake listener first, and balls
 		// placed in the scene go back to the pool.
-		Messenger.Broadcast("despawn active balls");
+		Messenger.Broadcast(Constants.Messages.DespawnActiveBalls);
 	}
 
 	void InitializeGameMode(IGameMode mode)
@@ -66,22 +66,22 @@ public class GameManager : MonoBehaviour
 
 	void AddMessengerListeners()
 	{
-		Messenger.AddListener<int>("increase score", IncreaseScore);
-		Messenger.AddListener("on ball launch", OnBallLaunch);
-		Messenger.AddListener<bool>("on ball outside bounds", OnBallOutsideBounds);
-		Messenger.AddListener("finish game", FinishGame);
+		Messenger.AddListener<int>(Constants.Messages.IncreaseScore, IncreaseScore);
+		Messenger.AddListener(Constants.Messages.OnBallLaunch, OnBallLaunch);
+		Messenger.AddListener<bool>(Constants.Messages.OnBallOutsideBounds, OnBallOutsideBounds);
+		Messenger.AddListener(Constants.Messages.FinishGame, FinishGame);
 	}
 
 	public void StartClassicMode()
 	{
 		StartGameMode(classicMode);
-		Messenger.Broadcast("hide time");
+		Messenger.Broadcast(Constants.Messages.HideTime);
 	}
 
 	public void StartArcadeMode()
 	{		
 		StartGameMode(arcadeMode);
-		Messenger.Broadcast("show time");
+		Messenger.Broadcast(Constants.Messages.ShowTime);
 	}
 
 	public void Replay()
@@ -95,15 +95,15 @@ public class GameManager : MonoBehaviour
 		// undone.
 		basket.Reset();
 		// Balls from the last round are returned first, so only the new mode's first ball stays.
-		Messenger.Broadcast("despawn active balls");
+		Messenger.Broadcast(Constants.Messages.DespawnActiveBalls);
 		currentMode = mode;
 		currentMode.Reset();
 		currentMode.Start();
 		LaunchEnabled = true;
-		Messenger.Broadcast("hide overlay");
-		Messenger.Broadcast("hide gameover panel");
-		Messenger.Broadcast("display score");
-		Messenger.Broadcast("display highscore");
+		Messenger.Broadcast(Constants.Messages.HideOverlay);
+		Messenger.Broadcast(Constants.Messages.HideGameOverPanel);
+		Messenger.Broadcast(Constants.Messages.DisplayScore);
+		Messenger.Broadcast(Constants.Messages.DisplayHighscore);
 		OnGameMode = true;
 		sndStart.Play();
 	}
@@ -111,9 +111,9 @@ public class GameManager : MonoBehaviour
 	void FinishGame()
 	{
 		LaunchEnabled = false;
-		Messenger.Broadcast("despawn active balls");
-		Messenger.Broadcast("show overlay");
-		Messenger.Broadcast("show gameover panel");
+		Messenger.Broadcast(Constants.Messages.DespawnActiveBalls);
+		Messenger.Broadcast(Constants.Messages.ShowOverlay);
+		Messenger.Broadcast(Constants.Messages.ShowGameOverPanel);
 		sndFinish.Play();
 	}
 

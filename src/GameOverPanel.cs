@@ -22,8 +22,8 @@ public class GameOverPanel : MonoBehaviour
 
 	void AddMessengerListeners()
 	{
-		Messenger.AddListener("show gameover panel", Show);
-		Messenger.AddListener("hide gameover panel", Hide);
+		Messenger.AddListener(Constants.Messages.ShowGameOverPanel, Show);
+		Messenger.AddListener(Constants.Messages.HideGameOverPanel, Hide);
 	}
 
 	public void Show()

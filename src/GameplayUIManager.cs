@@ -34,18 +34,18 @@ public class GameplayUIManager : MonoBehaviour
 	void LoadSettings()
 	{
 		// A saved value of 0 means sound on, which is also the default when nothing is saved.
-		toggleSound.isOn = PlayerPrefs.GetInt("muted", 0) == 0;
+		toggleSound.isOn = PlayerPrefs.GetInt(Constants.Settings.Muted, 0) == 0;
 	}
 
 	void AddMessengerListeners()
 	{
-		Messenger.AddListener("display score", DisplayScore);
-		Messenger.AddListener<float>("display time", DisplayTime);
-		Messenger.AddListener("display highscore", DisplayHighScore);
-		Messenger.AddListener("show overlay", ShowOverlay);
-		Messenger.AddListener("hide overlay", HideOverlay);
-		Messenger.AddListener("show time", ShowTime);
-		Messenger.AddListener("hide time", HideTime);
+		Messenger.AddListener(Constants.Messages.DisplayScore, DisplayScore);
+		Messenger.AddListener<float>(Constants.Messages.DisplayTime, DisplayTime);
+		Messenger.AddListener(Constants.Messages.DisplayHighscore, DisplayHighScore);
+		Messenger.AddListener(Constants.Messages.ShowOverlay, ShowOverlay);
+		Messenger.AddListener(Constants.Messages.HideOverlay, HideOverlay);
+		Messenger.AddListener(Constants.Messages.ShowTime, ShowTime);
+		Messenger.AddListener(Constants.Messages.HideTime, HideTime);
 	}
 
 	void InitializeInterstitial()
@@ -162,15 +162,15 @@ public class GameplayUIManager : MonoBehaviour
 	void GoToHome()
 	{
 		gameManager.OnGameMode = false;
-		Messenger.Broadcast("hide gameover panel");
-		Messenger.Broadcast("show start panel");
+		Messenger.Broadcast(Constants.Messages.HideGameOverPanel);
+		Messenger.Broadcast(Constants.Messages.ShowStartPanel);
 	}
 
 	public void ToggleSound()
 	{
 		// Muting pauses the global AudioListener, not single audio sources.
 		AudioListener.pause = !toggleSound.isOn;
-		PlayerPrefs.SetInt("muted", toggleSound.isOn ? 0 : 1);
+		PlayerPrefs.SetInt(Constants.Settings.Muted, toggleSound.isOn ? 0 : 1);
 		PlayerPrefs.Save();
 	}
 }
