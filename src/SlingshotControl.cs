@@ -32,12 +32,12 @@ public class SlingshotControl
 		}
 		else if (pulling && TouchUtilities.OnTapEnd)
 		{
-			var delta = TouchUtilities.TouchPosition;
-			var distance = MathUtilities.GetDistance(delta, initialPosition);
+			var endPosition = TouchUtilities.TouchPosition;
+			var distance = MathUtilities.GetDistance(endPosition, initialPosition);
 			// Swipes shorter than minDistance are dropped, but the pull still resets.
 			if (distance >= minDistance)
 			{
-				ball.Launch(MathUtilities.GetAngle(delta, initialPosition, AngleUnits.Radians));
+				ball.Launch(MathUtilities.GetAngle(endPosition, initialPosition, AngleUnits.Radians));
 			}
 			Reset();
 		}
