@@ -118,10 +118,9 @@ public class FacebookManager : MonoBehaviour
 	{
 		if (FB.IsLoggedIn)
 		{
-			var url = new Uri(link);
 			FB.FeedShare(
 				string.Empty,
-				url,
+				new Uri(link),
 				linkName,
 				linkCaption,
 				linkDescription,
@@ -136,10 +135,9 @@ public class FacebookManager : MonoBehaviour
 		{
 			LoginWithPublishPermissions(() =>
 				{
-					var url = new Uri(link);
 					FB.FeedShare(
 						string.Empty,
-						url,
+						new Uri(link),
 						linkName,
 						linkCaption,
 						linkDescription,

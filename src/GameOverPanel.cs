@@ -10,10 +10,6 @@ public class GameOverPanel : MonoBehaviour
 	[SerializeField]
 	private Text best;
 
-	public GameOverPanel()
-	{
-	}
-
 	void Awake()
 	{
 		AddMessengerListeners();

@@ -6,8 +6,7 @@ public class TimeUtilities
     public static void RunAfter(float delay, Action action)
     {
         // Runs once, after the delay, on DOTween's timing.
-        Sequence s = DOTween.Sequence();
-        s.AppendInterval(delay).AppendCallback(() =>
+        DOTween.Sequence().AppendInterval(delay).AppendCallback(() =>
         {
             action();
         });
