@@ -80,12 +80,12 @@ public class GameHost
 		Trigger(basketObject, 2f, 0.3f);
 		basket = basketObject.AddComponent<Basket>();
 		Set(basket, "movementSpeed", new Vector2(1.5f, 2f), "verticalAmplitude", 1f);
-		var rims = new[] { -0.95f, 0.95f }.Select(x => Make("Rim", basketObject, x, 0.47f, "Basket").AddComponent<CircleCollider2D>()).ToArray();
+		var rims = new[] { -0.95f, 0.95f }.Select(x => Make("Rim", basketObject, x, 0.47f, Constants.Tags.Basket).AddComponent<CircleCollider2D>()).ToArray();
 		rims[0].radius = rims[1].radius = 0.1f;
-		var scoreDetector = Trigger(Make("Score Detector", basketObject, 0f, 0.37f, "Score Detector"), 1.6f, 0.2f);
-		Trigger(Make("Ball Enabler", basketObject, 0f, 1.47f, "Ball Enabler"), 2.4f, 0.3f);
+		var scoreDetector = Trigger(Make("Score Detector", basketObject, 0f, 0.37f, Constants.Tags.ScoreDetector), 1.6f, 0.2f);
+		Trigger(Make("Ball Enabler", basketObject, 0f, 1.47f, Constants.Tags.BallEnabler), 2.4f, 0.3f);
 		foreach (var x in new[] { -3.3f, 3.3f })
-			Trigger(Make("Basket Limit", null, x, 0f, "Basket Limits"), 1f, 20f);
+			Trigger(Make("Basket Limit", null, x, 0f, Constants.Tags.BasketLimits), 1f, 20f);
 
 		var pool = Make("Balls").AddComponent<LeanPool>();
 		gameManager = Make("Game Manager").AddComponent<GameManager>();
